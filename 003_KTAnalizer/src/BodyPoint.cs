@@ -1,4 +1,4 @@
-namespace KTAnalizer {
+namespace KinectInterface {
     public struct BodyPoint {
         public BodyPoint(Vector3D v, System.Drawing.PointF p, int acc) {
             Accuracy = acc;

@@ -1,4 +1,4 @@
-namespace KTAnalizer {
+namespace KinectInterface {
     public struct ClippedEdges{ 
         public ClippedEdges(bool t, bool r, bool b, bool l) {
             Top = t;

@@ -1,4 +1,4 @@
-namespace KTAnalizer {
+namespace KinectInterface {
     public struct Vector3D {
         public Vector3D(Vector3D v) {
             X = v.X;

@@ -1,10 +1,11 @@
-namespace KTAnalizer.Normalization {
+namespace KinectInterface.Normalization {
     /// <summary>
     /// Bones are SpineMid, SpineShoulder, Shoulder, Elbow, Wrist. Produces three digit pairs: two
     /// for the upper arm and one for the forearm.
     /// </summary>
     public class ArmNormalizer : NormalizerBase{
         public ArmNormalizer(BodyPoint[] bones, string id) : base(bones, id) {}
+        public ArmNormalizer(BodyVector body, string id) : base(body, id) { }
         public override int ZeroIndex {
             get {
                 return 3;

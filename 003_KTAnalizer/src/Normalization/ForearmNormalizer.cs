@@ -1,10 +1,11 @@
-namespace KTAnalizer.Normalization {
+namespace KinectInterface.Normalization {
     /// <summary>
     /// Bones are joint, middle joint, end joint. Emits one pair for the end segment after aligning
     /// the first segment.
     /// </summary>
     public class ForearmNormalizer : NormalizerBase {
         public ForearmNormalizer(BodyPoint[] bones, string id) : base(bones, id) { }
+        public ForearmNormalizer(BodyVector body, string id) : base(body, id) { }
 
         public override int ZeroIndex {
             get {

@@ -1,10 +1,11 @@
-namespace KTAnalizer.Normalization {
+namespace KinectInterface.Normalization {
     /// <summary>
     /// Same steps as ArmNormalizer on SpineMid, SpineBase, Hip, Knee, Ankle. Bones past index 4 are
     /// moved but never coded.
     /// </summary>
     public class LegNormalizer : NormalizerBase{
         public LegNormalizer(BodyPoint[] bones, string id) : base(bones, id) { }
+        public LegNormalizer(BodyVector body, string id) : base(body, id) { }
         public override int ZeroIndex {
             get {
                 return 3;

@@ -1,4 +1,4 @@
-namespace KTAnalizer.Normalization {
+namespace KinectInterface.Normalization {
     /// <summary>
     /// Concatenation order fixes the position of every pair in CompleteBody: forearms, arms, shins,
     /// legs, torso, left before right. Changing it breaks consumers of CompleteBodyData.

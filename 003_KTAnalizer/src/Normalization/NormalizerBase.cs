@@ -1,4 +1,4 @@
-namespace KTAnalizer.Normalization {
+namespace KinectInterface.Normalization {
     public  abstract class NormalizerBase {
         /// <summary>
         /// Works on a copy of the array. Normalize runs inside the base constructor, before derived
@@ -9,6 +9,25 @@ namespace KTAnalizer.Normalization {
             _id = id;
             bones.CopyTo(_bones,0);
             Normalize();
+        }
+
+        /// <summary>
+        /// Normalizes the joints of Part taken from the whole body; GetBodyPart already returns a
+        /// new array.
+        /// </summary>
+        public NormalizerBase(BodyVector body, string id) {
+            _bones = body.GetBodyPart(Part);
+            _id = id;
+            Normalize();
+        }
+
+        /// <summary>
+        /// The body part that the BodyVector constructor takes.
+        /// </summary>
+        protected virtual BodyPart Part {
+            get {
+                return BodyPart.Body;
+            }
         }
 
         /// <summary>

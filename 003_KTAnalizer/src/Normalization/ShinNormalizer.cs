@@ -1,9 +1,10 @@
-namespace KTAnalizer.Normalization {
+namespace KinectInterface.Normalization {
     /// <summary>
     /// Same steps as ForearmNormalizer, applied to Hip, Knee, Ankle, Foot.
     /// </summary>
     public class ShinNormalizer : NormalizerBase {
         public ShinNormalizer(BodyPoint[] bones, string id) : base(bones, id) { }
+        public ShinNormalizer(BodyVector body, string id) : base(body, id) { }
 
         public override int ZeroIndex {
             get {

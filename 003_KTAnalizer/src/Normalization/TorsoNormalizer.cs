@@ -1,4 +1,4 @@
-namespace KTAnalizer.Normalization {
+namespace KinectInterface.Normalization {
     /// <summary>
     /// Bones follow BodyPart.Torso order, with SpineMid as the starting origin. Emits five pairs:
     /// two for spine lean and one each for the shoulder line, the hips and the head.

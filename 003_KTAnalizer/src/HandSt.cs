@@ -1,0 +1,8 @@
+namespace KinectInterface {
+    public enum HandSt {
+        Undefined,
+        Open,
+        Closed,
+        Lasso
+    }
+}

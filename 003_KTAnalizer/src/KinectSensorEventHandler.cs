@@ -1,0 +1,3 @@
+namespace KinectInterface.Interfaces {
+    public delegate void KinectSensorEventHandler(object sender, KinectSensorEventArgs e);
+}
