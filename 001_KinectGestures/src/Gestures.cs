@@ -77,61 +77,61 @@ namespace KinectGestures
 
             bool jallok = false;
 
-            if (!float.IsNaN(_body[Joint.HEAD].Point.X))
+            if (!float.IsNaN(_body[Joint.Head].Point.X))
             {
-                gr.FillEllipse(Brushes.Gray, new RectangleF(_body[Joint.HEAD].Point.X - 16,
-                                                            _body[Joint.HEAD].Point.Y - 16, 32, 32));
-                gr.FillEllipse(Brushes.Red, new RectangleF(_body[Joint.HEAD].Point.X - 5,
-                                                           _body[Joint.HEAD].Point.Y - 5, 10, 10));
+                gr.FillEllipse(Brushes.Gray, new RectangleF(_body[Joint.Head].Point.X - 16,
+                                                            _body[Joint.Head].Point.Y - 16, 32, 32));
+                gr.FillEllipse(Brushes.Red, new RectangleF(_body[Joint.Head].Point.X - 5,
+                                                           _body[Joint.Head].Point.Y - 5, 10, 10));
                 jallok = true;
             }
-            jallok = DrawBone(gr, pbodyline, Joint.HEAD, Joint.NECK, jallok);
-            jallok = DrawBone(gr, pbodyline, Joint.NECK, Joint.SPINE_SHOULDER, jallok);
+            jallok = DrawBone(gr, pbodyline, Joint.Head, Joint.Neck, jallok);
+            jallok = DrawBone(gr, pbodyline, Joint.Neck, Joint.SpineShoulder, jallok);
             // Each limb starts again from the trunk flag, so a gap in one arm or leg does not hide
             // the others.
             var jisok = jallok;
-            jisok = DrawBone(gr, pbodyline, Joint.SPINE_SHOULDER, Joint.SHOULDER_RIGHT, jisok);
-            jisok = DrawBone(gr, pbodyline, Joint.SHOULDER_RIGHT, Joint.ELBOW_RIGHT, jisok);
-            jisok = DrawBone(gr, pbodyline, Joint.ELBOW_RIGHT, Joint.WRIST_RIGHT, jisok);
+            jisok = DrawBone(gr, pbodyline, Joint.SpineShoulder, Joint.ShoulderRight, jisok);
+            jisok = DrawBone(gr, pbodyline, Joint.ShoulderRight, Joint.ElbowRight, jisok);
+            jisok = DrawBone(gr, pbodyline, Joint.ElbowRight, Joint.WristRight, jisok);
             var jdok = jisok;
 
             // Hand and hand-tip bones are green when the hand is closed, turquoise for lasso and
             // black otherwise.
-            var phand = (_body.RightHand == HandSt.CLOSED) ?
+            var phand = (_body.RightHand == HandSt.Closed) ?
                     pbodylineSel :
-                    (_body.RightHand == HandSt.LASSO) ? pbodylinewait : pbodyline;
-            jdok = DrawBone(gr, phand, Joint.WRIST_RIGHT, Joint.HAND_RIGHT, jdok);
-            jisok = DrawBone(gr, pbodyline, Joint.WRIST_RIGHT, Joint.THUMB_RIGHT, jisok);
-            jisok = DrawBone(gr, phand, Joint.THUMB_RIGHT, Joint.HANDTIP_RIGHT, jisok);
+                    (_body.RightHand == HandSt.Lasso) ? pbodylinewait : pbodyline;
+            jdok = DrawBone(gr, phand, Joint.WristRight, Joint.HandRight, jdok);
+            jisok = DrawBone(gr, pbodyline, Joint.WristRight, Joint.ThumbRight, jisok);
+            jisok = DrawBone(gr, phand, Joint.ThumbRight, Joint.TipRight, jisok);
             // Resets to the trunk state for the left arm. Here jdok was copied from jisok before
             // the right-hand bones.
             jisok = jallok;
-            jisok = DrawBone(gr, pbodyline, Joint.SPINE_SHOULDER, Joint.SHOULDER_LEFT, jisok);
-            jisok = DrawBone(gr, pbodyline, Joint.SHOULDER_LEFT, Joint.ELBOW_LEFT, jisok);
-            jisok = DrawBone(gr, pbodyline, Joint.ELBOW_LEFT, Joint.WRIST_LEFT, jisok);
+            jisok = DrawBone(gr, pbodyline, Joint.SpineShoulder, Joint.ShoulderLeft, jisok);
+            jisok = DrawBone(gr, pbodyline, Joint.ShoulderLeft, Joint.ElbowLeft, jisok);
+            jisok = DrawBone(gr, pbodyline, Joint.ElbowLeft, Joint.WristLeft, jisok);
             jdok = jisok;
 
-            phand = (_body.LeftHand == HandSt.CLOSED) ?
+            phand = (_body.LeftHand == HandSt.Closed) ?
                     pbodylineSel :
-                    (_body.LeftHand == HandSt.LASSO) ? pbodylinewait : pbodyline;
-            jdok = DrawBone(gr, phand, Joint.WRIST_LEFT, Joint.HAND_LEFT, jdok);
-            jisok = DrawBone(gr, pbodyline, Joint.WRIST_LEFT, Joint.THUMB_LEFT, jisok);
-            jisok = DrawBone(gr, phand, Joint.THUMB_LEFT, Joint.HANDTIP_LEFT, jisok);
+                    (_body.LeftHand == HandSt.Lasso) ? pbodylinewait : pbodyline;
+            jdok = DrawBone(gr, phand, Joint.WristLeft, Joint.HandLeft, jdok);
+            jisok = DrawBone(gr, pbodyline, Joint.WristLeft, Joint.ThumbLeft, jisok);
+            jisok = DrawBone(gr, phand, Joint.ThumbLeft, Joint.TipLeft, jisok);
 
-            jallok = DrawBone(gr, pbodyline, Joint.SPINE_SHOULDER, Joint.SPINE_MID, jallok);
-            jallok = DrawBone(gr, pbodyline, Joint.SPINE_MID, Joint.SPINE_BASE, jallok);
-
-            jisok = jallok;
-            jisok = DrawBone(gr, pbodyline, Joint.SPINE_BASE, Joint.HIP_RIGHT, jisok);
-            jisok = DrawBone(gr, pbodyline, Joint.HIP_RIGHT, Joint.KNEE_RIGHT, jisok);
-            jisok = DrawBone(gr, pbodyline, Joint.KNEE_RIGHT, Joint.ANKLE_RIGHT, jisok);
-            jisok = DrawBone(gr, pbodyline, Joint.ANKLE_RIGHT, Joint.FOOT_RIGHT, jisok);
+            jallok = DrawBone(gr, pbodyline, Joint.SpineShoulder, Joint.SpineMid, jallok);
+            jallok = DrawBone(gr, pbodyline, Joint.SpineMid, Joint.SpineBase, jallok);
 
             jisok = jallok;
-            jisok = DrawBone(gr, pbodyline, Joint.SPINE_BASE, Joint.HIP_LEFT, jisok);
-            jisok = DrawBone(gr, pbodyline, Joint.HIP_LEFT, Joint.KNEE_LEFT, jisok);
-            jisok = DrawBone(gr, pbodyline, Joint.KNEE_LEFT, Joint.ANKLE_LEFT, jisok);
-            jisok = DrawBone(gr, pbodyline, Joint.ANKLE_LEFT, Joint.FOOT_LEFT, jisok);
+            jisok = DrawBone(gr, pbodyline, Joint.SpineBase, Joint.HipRight, jisok);
+            jisok = DrawBone(gr, pbodyline, Joint.HipRight, Joint.KneeRight, jisok);
+            jisok = DrawBone(gr, pbodyline, Joint.KneeRight, Joint.AnkleRight, jisok);
+            jisok = DrawBone(gr, pbodyline, Joint.AnkleRight, Joint.FootRight, jisok);
+
+            jisok = jallok;
+            jisok = DrawBone(gr, pbodyline, Joint.SpineBase, Joint.HipLeft, jisok);
+            jisok = DrawBone(gr, pbodyline, Joint.HipLeft, Joint.KneeLeft, jisok);
+            jisok = DrawBone(gr, pbodyline, Joint.KneeLeft, Joint.AnkleLeft, jisok);
+            jisok = DrawBone(gr, pbodyline, Joint.AnkleLeft, Joint.FootLeft, jisok);
 
             pbodyline.Dispose();
             pbodylineSel.Dispose();

@@ -162,7 +162,7 @@ namespace CyraVo
 
         /// <summary>
         /// Hand states are reported only when the SDK is highly confident, and every other case
-        /// becomes Unk.
+        /// becomes Undefined.
         /// </summary>
         private HandSt HState(HandState hs, TrackingConfidence tc)
         {
@@ -173,10 +173,10 @@ namespace CyraVo
                     case HandState.Closed : return HandSt.Closed;
                     case HandState.Lasso : return HandSt.Lasso;
                     case HandState.Open : return HandSt.Open;
-                    default : return HandSt.Unk;
+                    default : return HandSt.Undefined;
                 }                
             }
-            return HandSt.Unk;
+            return HandSt.Undefined;
         }
 
         /// <summary>
