@@ -241,8 +241,8 @@ namespace Microsoft.Kinect
     }
 
     /// <summary>
-    /// The one sensor. Open plays the recording from its first line, one frame every 33 ms, and
-    /// then keeps sending the last body; Close stops the frames.
+    /// The one sensor. Open plays the recording from its first line, one frame every 33 ms on a
+    /// background thread, and then keeps sending the last body; Close stops the frames.
     /// </summary>
     public sealed class KinectSensor
     {
@@ -251,9 +251,7 @@ namespace Microsoft.Kinect
         private readonly BodyFrameSource _bodyFrameSource = new BodyFrameSource();
         private readonly DepthFrameSource _depthFrameSource = new DepthFrameSource();
         private readonly CoordinateMapper _coordinateMapper = new CoordinateMapper();
-        private List<Body> _recording;
-        private int _next;
-        private Timer _timer;
+        private Thread _frames;
 
         private KinectSensor() { }
 
@@ -277,10 +275,10 @@ namespace Microsoft.Kinect
                 IsOpen = true;
                 if (string.IsNullOrEmpty(path) || !File.Exists(path))
                     return;
-                _recording = File.ReadAllLines(path).Where(l => l.Trim().Length > 0)
+                var recording = File.ReadAllLines(path).Where(l => l.Trim().Length > 0)
                     .Select(l => Body.FromRecord(l, _coordinateMapper, _depthFrameSource.FrameDescription)).ToList();
-                _next = 0;
-                _timer = new Timer(SendFrame, null, 33, 33);
+                _frames = new Thread(() => SendFrames(recording)) { IsBackground = true };
+                _frames.Start();
             }
             IsAvailableChanged?.Invoke(this, new IsAvailableChangedEventArgs(true));
         }
@@ -291,24 +289,29 @@ namespace Microsoft.Kinect
             lock (_lock)
             {
                 IsOpen = false;
-                wasAvailable = _timer != null;
-                if (_timer != null)
-                    _timer.Dispose();
-                _timer = null;
+                wasAvailable = _frames != null;
+                _frames = null;
             }
             if (wasAvailable)
                 IsAvailableChanged?.Invoke(this, new IsAvailableChangedEventArgs(false));
         }
 
-        private void SendFrame(object state)
+        /// <summary>
+        /// Runs on its own thread, as the device's frames do, and ends once Close or a new Open
+        /// has replaced it.
+        /// </summary>
+        private void SendFrames(List<Body> recording)
         {
-            lock (_lock)
+            for (int next = 0; ; next = Math.Min(next + 1, recording.Count - 1))
             {
-                if (_timer == null || _recording.Count == 0)
-                    return;
-                _bodyFrameSource.Send(_recording[_next]);
-                if (_next < _recording.Count - 1)
-                    _next++;
+                Thread.Sleep(33);
+                lock (_lock)
+                {
+                    if (_frames != Thread.CurrentThread)
+                        return;
+                    if (recording.Count > 0)
+                        _bodyFrameSource.Send(recording[next]);
+                }
             }
         }
     }
