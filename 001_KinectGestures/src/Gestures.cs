@@ -279,7 +279,7 @@ namespace KinectGestures
                     }
                     else
                         pBody.BackColor = Color.White;
-                    this.Refresh();
+                    pBody.Refresh();
                 }
             }
         }
