@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using CyraVo;
 using KinectInterface;
 using KinectInterface.Interfaces;
@@ -91,6 +92,28 @@ namespace KinectTests
             sensor.Stop();
 
             Assert.Equal(new[] { true, false }, seen);
+        }
+
+        /// <summary>
+        /// The device sends each frame to every reader still open on it, so a reader that Stop
+        /// leaves open would get the frames of the next Play.
+        /// </summary>
+        [Fact]
+        public void StopReleasesTheFrameReader()
+        {
+            Record(Bodies.Record(Bodies.Standing()));
+            var sensor = new Sensor();
+            sensor.Start();
+            var reader = (Microsoft.Kinect.BodyFrameReader)typeof(Sensor).GetField("_bReader", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sensor);
+            sensor.Stop();
+            int frames = 0;
+            reader.FrameArrived += (s, e) => frames++;
+
+            sensor.Start();
+            System.Threading.Thread.Sleep(200);
+            sensor.Stop();
+
+            Assert.Equal(0, frames);
         }
     }
 }

@@ -69,9 +69,10 @@ namespace CyraVo
             if (_kSensor.IsOpen)
             {
                 _bReader.FrameArrived -= Body_FrameArrived;
+                _bReader.Dispose();
                 _bReader = null;
-                // The frame handler is unhooked before the sensor closes, so no new bodies are
-                // queued while the conversion task winds down.
+                // The frame handler is unhooked and the reader released before the sensor closes,
+                // so no new bodies are queued while the conversion task winds down.
                 _kSensor.Close();
                 try
                 {

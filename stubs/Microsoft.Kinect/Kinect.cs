@@ -196,13 +196,28 @@ namespace Microsoft.Kinect
         public BodyFrameReference FrameReference { get; private set; }
     }
 
-    public sealed class BodyFrameReader
+    public sealed class BodyFrameReader : IDisposable
     {
+        private readonly BodyFrameSource _source;
+
+        internal BodyFrameReader(BodyFrameSource source)
+        {
+            _source = source;
+        }
+
         public event EventHandler<BodyFrameArrivedEventArgs> FrameArrived;
 
         internal void Send(Body body)
         {
             FrameArrived?.Invoke(this, new BodyFrameArrivedEventArgs(new BodyFrameReference(new BodyFrame(body))));
+        }
+
+        /// <summary>
+        /// Closes the reader: its source sends it no more frames.
+        /// </summary>
+        public void Dispose()
+        {
+            _source.Close(this);
         }
     }
 
@@ -214,10 +229,16 @@ namespace Microsoft.Kinect
 
         public BodyFrameReader OpenReader()
         {
-            var reader = new BodyFrameReader();
+            var reader = new BodyFrameReader(this);
             lock (_readers)
                 _readers.Add(reader);
             return reader;
+        }
+
+        internal void Close(BodyFrameReader reader)
+        {
+            lock (_readers)
+                _readers.Remove(reader);
         }
 
         internal void Send(Body body)
