@@ -171,6 +171,7 @@ namespace KinectGestures
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "Gestures";
             this.Text = "Kinect Gestures";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Gestures_FormClosing);
             this.panel1.ResumeLayout(false);
             this.panel1.PerformLayout();
             this.toolStrip1.ResumeLayout(false);

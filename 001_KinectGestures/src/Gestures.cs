@@ -285,6 +285,19 @@ namespace KinectGestures
         }
 
         /// <summary>
+        /// Closing the window while Play runs ends the loop and stops the sensor here, since
+        /// RunWorkerCompleted no longer runs once the window is gone.
+        /// </summary>
+        private void Gestures_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (bgBodyReader.IsBusy)
+            {
+                bgBodyReader.CancelAsync();
+                _sensor.Stop();
+            }
+        }
+
+        /// <summary>
         /// Runs after DoWork ends, whether it was cancelled or threw. The buttons are restored even
         /// if Stop fails.
         /// </summary>
